@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Popup_Continue : L4_LayoutController
+{
+    private static GameObject popupGO;
+
+    public static void View()
+    {
+        if (popupGO != null)
+        {
+            return;
+        }
+
+        popupGO = L4_Asset.Instantiate("Popup_Continue");
+        popupGO.transform.parent = L4_LayoutRoot.TF;
+    }
+
+    private void Hide()
+    {
+        if (popupGO == null)
+        {
+            return;
+        }
+
+        Destroy(popupGO);
+    }
+
+    public override System.Collections.IEnumerator OnActiveLayout()
+    {
+        L4_ClickEvent.SetOnClickEvent(Find("BackAlpha"), () =>
+        {
+            Hide();
+        });
+
+        L4_ClickEvent.SetOnClickEvent(Find("ButtonYes"), () =>
+        {
+            UserData.ResetAllData();
+            Hide();
+            ChangeLayout("Layout_Game");
+        });
+
+        L4_ClickEvent.SetOnClickEvent(Find("ButtonNo"), () =>
+        {
+            Hide();
+        });
+
+        yield return null;
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Popup_ItemMax : L4_LayoutController
+{
+    private static GameObject popupGO;
+
+    public static void View()
+    {
+        if (popupGO != null)
+        {
+            return;
+        }
+
+        popupGO = L4_Asset.Instantiate("Popup_ItemMax");
+        popupGO.transform.parent = Layout_Game.GO["Room"].transform;
+    }
+
+    private void Hide()
+    {
+        if (popupGO == null)
+        {
+            return;
+        }
+
+        Destroy(popupGO);
+    }
+
+    public override System.Collections.IEnumerator OnActiveLayout()
+    {
+        L4_ClickEvent.SetOnClickEvent(Find("BackAlpha"), () =>
+        {
+            Hide();
+        });
+
+        yield return null;
+    }
+}

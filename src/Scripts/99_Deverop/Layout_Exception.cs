@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Layout_Exception : L4_LayoutController
+{
+}
