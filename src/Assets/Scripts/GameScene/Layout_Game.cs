@@ -7,6 +7,16 @@ public class EventData
 {
 	public	string	data;
 	public	bool	clickWaitFlag;
+
+	public EventData ()
+	{
+	}
+
+	public EventData (string text, string se = "")
+	{
+		data = text + "," + se + ",";
+		clickWaitFlag = true;
+	}
 }
 
 
@@ -434,7 +444,7 @@ public class Layout_Game : L4_LayoutController
 	/// チュートリアルの処理開始
 	/// </summary>
 	/// <param name="eventData">Event data.</param>
-	public static void StartEvent (EventData[] eventData)
+	public static void StartEvent (params EventData[] eventData)
 	{
 		eventStep = 0;
 		allEventData = eventData;
