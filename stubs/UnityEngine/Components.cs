@@ -56,7 +56,7 @@ namespace UnityEngine
 		public bool loop;
 		/// <summary>A blank clip is over as soon as it plays.</summary>
 		public bool isPlaying { get { return false; } }
-		public void Play() { }
+		public void Play() { Host.SoundsPlayed.Add(clip == null ? string.Empty : clip.name); }
 	}
 
 	public static class AudioListener

@@ -263,6 +263,9 @@ namespace UnityEngine
 			Application.internetReachability = on ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		}
 
+		/// <summary>The name of every clip an AudioSource has played, in order.</summary>
+		public static readonly List<string> SoundsPlayed = new List<string>();
+
 		public static IReadOnlyList<GameObject> Roots { get { return Engine.roots.Where(g => !g.destroyed).ToList(); } }
 
 		/// <summary>Every live object below the roots, in hierarchy order.</summary>
