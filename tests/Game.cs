@@ -70,6 +70,15 @@ static class Play
 		Tap("BackAlpha");
 	}
 
+	/// <summary>From the title, Continue a game saved with these flags set (as the game saves them).</summary>
+	public static void ContinueWith(params string[] flags)
+	{
+		FromTitle();
+		UserData.flags["isTutorial"] = true;
+		foreach (var flag in flags) { UserData.flags[flag] = true; }
+		Tap("Continue");
+	}
+
 	/// <summary>Taps the story's Background until it is gone.</summary>
 	public static void ReadStory()
 	{
@@ -112,5 +121,48 @@ static class Play
 	public static string LastScreen(string output)
 	{
 		return output.Substring(output.LastIndexOf("== "));
+	}
+}
+
+/// <summary>Room helpers: take an item, use one, read a message.</summary>
+static class Room
+{
+	/// <summary>Taps a pick-up and closes its Popup_GetItem.</summary>
+	public static void Take(string name, int item)
+	{
+		Play.Tap(name);
+		Assert.Equal(Layout_Game.itemName[item], Play.Text("Name"));
+		Play.Tap("BackAlpha");
+	}
+
+	/// <summary>Selects the bag slot holding item, then taps target.</summary>
+	public static void Use(int item, string target)
+	{
+		int slot = Enumerable.Range(1, 6).First(i => UserData.itemBag[i] == item);
+		Play.Tap("ItemBase_" + slot);
+		Play.Tap(target);
+	}
+
+	/// <summary>Reads each line of the message shown, tapping on after each.</summary>
+	public static void Says(params string[] lines)
+	{
+		foreach (var line in lines)
+		{
+			Assert.Equal(line, Play.Text("TapText2"));
+			Play.Tap("TapTextClickTarget");
+		}
+		Assert.False(Play.Shows("TapTextArea"));
+	}
+
+	public static bool Holds(int item)
+	{
+		return Enumerable.Range(1, 6).Any(i => UserData.itemBag[i] == item);
+	}
+
+	/// <summary>Taps name count times, quickly.</summary>
+	public static void Press(string name, int count)
+	{
+		for (int i = 0; i < count; i++) { Play.Tap(name, 0.1f); }
+		Host.RunSeconds(0.5f);
 	}
 }

@@ -332,8 +332,7 @@ public class Layout_Game : L4_LayoutController
 
 	public static void IsItemMax ()
 	{
-		GameObject GO1 = GameObject.Instantiate (L4_Asset.LoadPrefab ("Popup_ItemMax")) as GameObject;
-		GO1.transform.parent = parent;
+		Popup_ItemMax.View ();
 	}
 
 	public static void UseItem (int itemNumber)

@@ -168,7 +168,7 @@ public class Room2_Lever_Controller : L4_LayoutController
             return;
         }
         
-        if(UserData.flags["ItemDriverUse_WallHoll"])
+        if(UserData.flags["ItemDriverUse_WallHole"])
         {
             Layout_Game.UseItem(9);
         }
