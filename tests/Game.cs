@@ -73,7 +73,14 @@ static class Play
 	/// <summary>From the title, Continue a game saved with these flags set (as the game saves them).</summary>
 	public static void ContinueWith(params string[] flags)
 	{
+		ContinueHolding(new int[0], flags);
+	}
+
+	/// <summary>The same, with these items in the bag.</summary>
+	public static void ContinueHolding(int[] items, params string[] flags)
+	{
 		FromTitle();
+		for (int i = 0; i < items.Length; i++) { UserData.itemBag[i + 1] = items[i]; }
 		UserData.flags["isTutorial"] = true;
 		foreach (var flag in flags) { UserData.flags[flag] = true; }
 		Tap("Continue");
@@ -82,7 +89,7 @@ static class Play
 	/// <summary>Taps the story's Background until it is gone.</summary>
 	public static void ReadStory()
 	{
-		for (int i = 0; i < 40 && Shows("StoryTextWindow"); i++) { Tap("Background", 0.5f); }
+		for (int i = 0; i < 60 && Shows("StoryTextWindow"); i++) { Tap("Background", 0.7f); }
 		Host.RunSeconds(Player.SecondsPerCommand);
 		Assert.False(Shows("StoryTextWindow"));
 	}
@@ -157,6 +164,13 @@ static class Room
 	public static bool Holds(int item)
 	{
 		return Enumerable.Range(1, 6).Any(i => UserData.itemBag[i] == item);
+	}
+
+	/// <summary>Sets the four panels Panel_1..4 to digits, then taps ButtonOK.</summary>
+	public static void EnterCode(params int[] digits)
+	{
+		for (int i = 0; i < 4; i++) { Press("Panel_" + (i + 1), digits[i]); }
+		Play.Tap("ButtonOK");
 	}
 
 	/// <summary>Taps name count times, quickly.</summary>

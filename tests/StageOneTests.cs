@@ -56,7 +56,7 @@ public class StageOneTests
 		Room.Says("これは何だろう？");
 		Assert.True(Play.Shows("FlowerNumber"));
 		Play.Taps("Batsu", "Left", "Left", "PanelHole");
-		EnterCode(8, 7, 9, 1);
+		Room.EnterCode(8, 7, 9, 1);
 		Room.Says("よし、正解だ！");
 		Room.Take("Pen", 8);
 		Play.Taps("Batsu", "Left", "Phone", "Memo");
@@ -64,7 +64,7 @@ public class StageOneTests
 		Room.Says("何の音だ？");
 		Assert.Equal("Memo2", Play.Sprite("Memo"));
 		Play.Taps("Batsu", "WallPanelHole");
-		EnterCode(9, 3, 6, 9);
+		Room.EnterCode(9, 3, 6, 9);
 		Room.Says("正解みたいだ");
 		Room.Take("Driver", 9);
 		// hints 8–10: the driver on the lever and in room 4's wall, the switch, the clock hand, 0345 on the keypad
@@ -116,11 +116,6 @@ public class StageOneTests
 		Assert.True(UserData.flags["Stage2Visit"]);
 	}
 
-	static void EnterCode(params int[] digits)
-	{
-		for (int i = 0; i < 4; i++) { Room.Press("Panel_" + (i + 1), digits[i]); }
-		Play.Tap("ButtonOK");
-	}
 }
 
 [Collection("Game")]
@@ -182,14 +177,7 @@ public class StageOneRuleTests
 	[Fact]
 	public void J8_AFullBagOpensPopupItemMaxAndTakesNothing()
 	{
-		Play.FromTitle();
-		for (int i = 1; i <= 6; i++)
-		{
-			UserData.itemBag[i] = i + 1;
-		}
-		UserData.flags["isTutorial"] = true;
-		UserData.flags["itemMax"] = true;
-		Play.Tap("Continue");
+		Play.ContinueHolding(new[] { 2, 3, 4, 5, 6, 7 }, "itemMax");
 		Play.Tap("CardKey");
 		Assert.Equal("Popup_ItemMax", Play.Sprite("Window"));
 		Assert.True(Play.Shows("CardKey"));
