@@ -187,6 +187,20 @@ public class StageOneRuleTests
 	}
 
 	[Fact]
+	public void TheDriverIsUsedUpAtItsSecondUseWhenTheWallComesFirst()
+	{
+		Play.ContinueHolding(new[] { 9 }, "ItemDriverGet", "ButtonBluePush");
+		Play.Taps("Right", "Right", "Right", "DriverHole");
+		Room.Use(9, "Hole");
+		Room.Says("ドライバーを差し込んだ");
+		Assert.True(Room.Holds(9));
+		Play.Taps("Batsu", "Left", "Left", "LeverHole");
+		Room.Use(9, "ClickObject");
+		Room.Says("外れた！");
+		Assert.False(Room.Holds(9));
+	}
+
+	[Fact]
 	public void WrongAnswersSaySoAndResetThePuzzle()
 	{
 		Play.ContinueWith("ItemStickUse", "ItemRedBallUse", "ItemPenGet", "ItemClockHandleUse", "ItemHandleUse", "ShowStory2");
