@@ -56,7 +56,6 @@ namespace UnityEngine
 		public bool activeInHierarchy { get { return !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset)
 		{
@@ -110,7 +109,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -174,7 +172,6 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine coroutine) { if (coroutine != null) { coroutine.done = true; } }
 		public void StopAllCoroutines() { foreach (var c in coroutines) { c.done = true; } }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

@@ -14,8 +14,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		static Dictionary<string, Type> componentTypes;
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
 		public static Object Load(string path, Type type)
 		{
 			if (type == typeof(GameObject))
