@@ -183,15 +183,7 @@ namespace UnityEngine
 				foreach (var obj in list)
 				{
 					if (obj.destroyed) { continue; }
-					var go = obj as GameObject;
-					if (go == null)
-					{
-						var c = (Component)obj;
-						c.destroyed = true;
-						c.gameObject.components.Remove(c);
-						if (c is MonoBehaviour m) { Retire(m); }
-						continue;
-					}
+					var go = (GameObject)obj;
 					var tree = Tree(go).ToList();
 					foreach (var b in tree.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
 					{
@@ -200,7 +192,8 @@ namespace UnityEngine
 					foreach (var b in tree.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
 					{
 						if (b.awoken) { Call(b, "OnDestroy"); }
-						Retire(b);
+						b.StopAllCoroutines();
+						behaviours.Remove(b);
 					}
 					foreach (var g in tree)
 					{
@@ -211,13 +204,6 @@ namespace UnityEngine
 					roots.Remove(go);
 				}
 			}
-		}
-
-		static void Retire(MonoBehaviour b)
-		{
-			b.destroyed = true;
-			b.StopAllCoroutines();
-			behaviours.Remove(b);
 		}
 
 		internal static void DestroyNotKept()

@@ -28,21 +28,20 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { if (!IsNull(obj)) { Engine.pendingDestroys.Add(obj); } }
 		public static void DontDestroyOnLoad(Object obj)
 		{
-			var go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null) { go.transform.root.gameObject.keptOnLoad = true; }
+			((GameObject)obj).transform.root.gameObject.keptOnLoad = true;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static Object Instantiate(Object original)
 		{
-			var go = original as GameObject ?? ((Component)original).gameObject;
+			var go = (GameObject)original;
 			var map = new Dictionary<Object, Object>();
 			var clone = Engine.CloneTree(go, null, map);
 			clone.name = go.name + "(Clone)";
 			foreach (var pair in map) { if (pair.Key is Component c) { Engine.CopyFields(c, (Component)pair.Value, map); } }
 			Engine.roots.Add(clone);
 			Engine.Refresh(clone);
-			return original is GameObject ? clone : map[original];
+			return clone;
 		}
 	}
 
