@@ -103,6 +103,14 @@ public class StartTests
 		Assert.Equal(1, PlayerPrefs.GetInt("LS_SavableBool_flags_StringIndexer_isTutorial"));
 		Play.Tap("BackAlpha");
 		Assert.False(Play.Shows("BackAlpha"));
+
+		// a delayed action with no easing still runs
+		var waiter = new GameObject("Waiter");
+		var finished = false;
+		waiter.AddComponent<L4_MonoBehaviour>().SetAnimation("wait", 0.5f, finishAction: () => finished = true);
+		Host.RunSeconds(1f);
+		GameObject.Destroy(waiter);
+		Assert.True(finished);
 	}
 
 	[Fact]

@@ -20,6 +20,10 @@ public class L4_MonoBehaviour : MonoBehaviour
 
 	public void SetAnimation(string tag = "", float waitTime = 0f, float duration = 0f, float startValue = 0f, float endValue = 0f, Func<float, float, float, float, float> animationFunc = null, Action firstAction = null, Action<float, float> runningAction = null, Action finishAction = null)
 	{
+		if (animationFunc == null)
+		{
+			animationFunc = L4_Easing.Linear;
+		}
 		if (firstAction == null)
 		{
 			firstAction = () => { };

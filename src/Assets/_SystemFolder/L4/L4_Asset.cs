@@ -149,6 +149,7 @@ public class L4_Asset
                 if (IsDownLoaded(targets[fileName]) == false)
                 {
                     Debug.LogWarning("L4_Asset:「" + targets[fileName] + "」は ダウンロードされていません");
+                    return null;
                 }
                 sprites = assetBundleLoader.GetLoadedBundlesAllSprite(targets[fileName]);
             }

@@ -20,7 +20,7 @@ public class L4_AssetBundleLoader : MonoBehaviour
         while (!Caching.ready) { yield return null; }
 
         Debug.Log("L3_Asset " + assetBundleName + " のダウンロードを開始します");
-        using (WWW www = WWW.LoadFromCacheOrDownload(url, 1))
+        using (WWW www = WWW.LoadFromCacheOrDownload(url, version))
         {
             while (!www.isDone)
             {
