@@ -46,7 +46,7 @@ public class Room1_Memo_Controller : L4_LayoutController
     }
     private void ItemPenUse_Memo()
     {
-        if (UserData.selectedItem != 8 || UserData.flags["ItemPenUse_Memo"])
+        if (UserData.selectedItem != (int)Item.黒いペン || UserData.flags["ItemPenUse_Memo"])
         {
             Layout_Game.StartEvent(new EventData[]
             {
@@ -58,7 +58,7 @@ public class Room1_Memo_Controller : L4_LayoutController
         {
             if (UserData.flags["ItemPenUse_Flower"])
             {
-                Layout_Game.UseItem(8);
+                Layout_Game.UseItem((int)Item.黒いペン);
             }
             UserData.flags["ItemPenUse_Memo"] = true;
                Layout_Game.StartEvent(new EventData[]

@@ -71,7 +71,7 @@ public class Room1_Normal_Controller : L4_LayoutController
             Layout_Game.IsItemMax();
             return;
         }
-        Layout_Game.GetItem(1);
+        Layout_Game.GetItem((int)Item.カードキー);
         UserData.flags["ItemCardKeyGet"] = true;
 
         Layout_Game.StartEvent(new EventData[]

@@ -68,7 +68,7 @@ public class Room1_Panel_Controller : L4_LayoutController
             Layout_Game.IsItemMax();
             return;
         }
-        Layout_Game.GetItem(9);
+        Layout_Game.GetItem((int)Item.ドライバー);
         UserData.flags["ItemDriverGet"] = true;
      
         Layout_Game.StartEvent(new EventData[]

@@ -57,7 +57,7 @@ public class Room2_Clock_Controller : L4_LayoutController
     }
     private void ItemClockHandleUse()
     {
-        if (UserData.selectedItem != 10)
+        if (UserData.selectedItem != (int)Item.時計の針)
         {
             Layout_Game.StartEvent(new EventData[]
            {
@@ -67,7 +67,7 @@ public class Room2_Clock_Controller : L4_LayoutController
         }
         else 
         {
-            Layout_Game.UseItem(10);
+            Layout_Game.UseItem((int)Item.時計の針);
             UserData.flags["ItemClockHandleUse"] = true;
 
             Layout_Game.StartEvent(new EventData[]

@@ -111,7 +111,7 @@ public class Room2_Lever_Controller : L4_LayoutController
     }
     private void ItemStickUse()
     {
-        if (UserData.selectedItem != 2)
+        if (UserData.selectedItem != (int)Item.棒)
         {
             if(!UserData.flags["ItemRedBallUse"])
             {
@@ -124,7 +124,7 @@ public class Room2_Lever_Controller : L4_LayoutController
         }
         else
         {
-            Layout_Game.UseItem(2);
+            Layout_Game.UseItem((int)Item.棒);
             UserData.flags["ItemStickUse"] = true;
 
             Layout_Game.StartEvent(new EventData[]
@@ -163,14 +163,14 @@ public class Room2_Lever_Controller : L4_LayoutController
 
     private void ItemDriverUse_Lever()
     {
-        if (UserData.selectedItem != 9)
+        if (UserData.selectedItem != (int)Item.ドライバー)
         {
             return;
         }
         
         if(UserData.flags["ItemDriverUse_WallHole"])
         {
-            Layout_Game.UseItem(9);
+            Layout_Game.UseItem((int)Item.ドライバー);
         }
         UserData.flags["ItemDriverUse_Lever"] = true;
 

@@ -107,7 +107,7 @@ public class Room2_Panel_Controller : L4_LayoutController
             UserData.flags["R2_PanelQuestClear"] = true;
             if (UserData.flags["R3_DoorPanelQuestClear"])//ドアを開ける為のパネル二つともクリアに必要
             {
-                Layout_Game.UseItem((int)Item.女の子の写真);
+                Layout_Game.UseItem((int)Item.虫眼鏡);
             }
             Layout_Game.StartEvent(new EventData[] { new EventData() { data = "よし、正解だ！,answer,", clickWaitFlag = true } });
             ChangeImagesByFlag();

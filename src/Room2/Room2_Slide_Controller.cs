@@ -44,7 +44,7 @@ public class Room2_Slide_Controller : L4_LayoutController
             return;
         }
 
-        Layout_Game.GetItem((int)Item.金色の鍵);
+        Layout_Game.GetItem((int)Item.タンスの鍵);
         UserData.flags["ItemKeyGet"] = true;
         Layout_Game.StartEvent(new EventData[]
         {

@@ -21,7 +21,7 @@ public class Room3_DoorKnob_Controller : L4_LayoutController
         //ルーム画像にクリックイベントを登録
         L4_ClickEvent.SetOnClickEvent(roomGO["DoorKnobHint"], () =>
         {
-            if (UserData.selectedItem != (int)Item.女の子の写真)
+            if (UserData.selectedItem != (int)Item.虫眼鏡)
             {
                 return;
             }

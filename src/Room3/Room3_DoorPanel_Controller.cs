@@ -117,7 +117,7 @@ public class Room3_DoorPanel_Controller : L4_LayoutController
             UserData.flags["R3_DoorPanelQuestClear"] = true;
             if (UserData.flags["R2_PanelQuestClear"])
             {
-                Layout_Game.UseItem((int)Item.女の子の写真);
+                Layout_Game.UseItem((int)Item.虫眼鏡);
             }
             ChangeImagesByFlag();
 

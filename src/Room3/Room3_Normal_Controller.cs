@@ -39,7 +39,7 @@ public class Room3_Normal_Controller : L4_LayoutController
         L4_ClickEvent.SetOnClickEvent(roomGO["Tansu"],                 () => Layout_Game.ChangeRoom(UserData.nowRoom, "Tansu"));
         L4_ClickEvent.SetOnClickEvent(roomGO["DoorOpen"],              () =>
       {
-          Layout_Game.UseItem((int)Item.女の子の写真);
+          Layout_Game.UseItem((int)Item.虫眼鏡);
           UserData.nowRoom = 5;
           Layout_Game.ChangeRoom(UserData.nowRoom, "normal");
       });

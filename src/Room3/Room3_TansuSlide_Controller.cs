@@ -85,7 +85,7 @@ public class Room3_TansuSlide_Controller : L4_LayoutController
     private void ItemKeyUse()
     {
         // 鍵以外を使用したときの挙動
-        if (UserData.selectedItem != (int)item.タンスの鍵)
+        if (UserData.selectedItem != (int)Item.タンスの鍵)
         {
             // イベント
             Layout_Game.StartEvent
@@ -95,7 +95,7 @@ public class Room3_TansuSlide_Controller : L4_LayoutController
         }
         else
         {
-            Layout_Game.UseItem(4);
+            Layout_Game.UseItem((int)Item.タンスの鍵);
 
             UserData.flags["ItemKeyUse"] = true;
 
@@ -143,7 +143,7 @@ public class Room3_TansuSlide_Controller : L4_LayoutController
         else
         {
             // アイテム入手処理
-            Layout_Game.GetItem(6);
+            Layout_Game.GetItem((int)Item.タンスの取っ手);
 
             UserData.flags["ItemHandleGet"] = true;
 

@@ -100,7 +100,7 @@ public class Room3_Tansu_Controller : L4_LayoutController
         else
         {
             // アイテム入手処理
-            Layout_Game.GetItem(7);
+            Layout_Game.GetItem((int)Item.虫眼鏡);
 
             UserData.flags["ItemLoupeGet"] = true;
 

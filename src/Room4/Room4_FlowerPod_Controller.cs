@@ -27,7 +27,7 @@ public class Room4_FlowerPod_Controller : L4_LayoutController
         L4_ClickEvent.SetOnClickEvent(roomGO["FlowerHint"], () =>
         {
             // 虫眼鏡以外を使用したときの挙動
-            if (UserData.selectedItem != (int)item.虫眼鏡)
+            if (UserData.selectedItem != (int)Item.虫眼鏡)
             {
                 return;
             }
@@ -76,12 +76,12 @@ public class Room4_FlowerPod_Controller : L4_LayoutController
     }
 
     /// <summary>
-    /// アイテム：ボールペン 使用時の挙動
+    /// アイテム：黒いペン 使用時の挙動
     /// </summary>
     private void ItemPenUse_Flower()
     {
-        // ボールペン以外を使用したときの挙動
-        if (UserData.selectedItem != (int)item.ボールペン)
+        // 黒いペン以外を使用したときの挙動
+        if (UserData.selectedItem != (int)Item.黒いペン)
         {
             return;
         }
@@ -90,7 +90,7 @@ public class Room4_FlowerPod_Controller : L4_LayoutController
             // ＜エラー回避＞もし贋作手紙に使用済みだったら
             if(UserData.flags["ItemPenUse_Memo"])
             {
-                Layout_Game.UseItem(8);
+                Layout_Game.UseItem((int)Item.黒いペン);
             }
 
             UserData.flags["ItemPenUse_Flower"] = true;

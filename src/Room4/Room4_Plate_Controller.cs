@@ -50,12 +50,12 @@ public class Room4_Plate_Controller : L4_LayoutController
     }
 
     /// <summary>
-    /// アイテム：スマートフォンの取っ手　使用時の挙動
+    /// アイテム：タンスの取っ手　使用時の挙動
     /// </summary>
     private void ItemHandleUse()
     {
-        // スマートフォンの取っ手以外を使用したときの挙動
-        if (UserData.selectedItem != (int)item.スマートフォンの取っ手)
+        // タンスの取っ手以外を使用したときの挙動
+        if (UserData.selectedItem != (int)Item.タンスの取っ手)
         {
             // イベント
             Layout_Game.StartEvent
@@ -65,7 +65,7 @@ public class Room4_Plate_Controller : L4_LayoutController
         }
         else
         {
-            Layout_Game.UseItem(6);
+            Layout_Game.UseItem((int)Item.タンスの取っ手);
 
             UserData.flags["ItemHandleUse"] = true;
 
@@ -84,8 +84,8 @@ public class Room4_Plate_Controller : L4_LayoutController
     /// </summary>
     private void ItemRopeUse_Handle()
     {
-        // アイテム紐以外を使用したときの挙動
-        if (UserData.selectedItem != (int)item.紐)
+        // アイテムロープ以外を使用したときの挙動
+        if (UserData.selectedItem != (int)Item.ロープ)
         {
             // イベント
             Layout_Game.StartEvent
@@ -98,7 +98,7 @@ public class Room4_Plate_Controller : L4_LayoutController
             // クリアイベント
             if (UserData.flags["ItemRopeUse_DoorKnob"] == true)
             {
-                Layout_Game.UseItem(11);
+                Layout_Game.UseItem((int)Item.ロープ);
                 Layout_Game.StartEvent
                 (
                     new EventData { data = "扉の開く音がした,door_open,", clickWaitFlag = true }

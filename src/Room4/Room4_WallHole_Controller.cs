@@ -59,7 +59,7 @@ public class Room4_WallHole_Controller : L4_LayoutController
     private void ItemDriverUse_WallHole()
     {
         // ドライバー以外を使用したときの挙動
-        if (UserData.selectedItem != (int)item.ドライバー)
+        if (UserData.selectedItem != (int)Item.ドライバー)
         {
             // イベント
             Layout_Game.StartEvent
@@ -72,7 +72,7 @@ public class Room4_WallHole_Controller : L4_LayoutController
             // ＜エラー回避＞もしレバーに使用済みだったら
             if(UserData.flags["ItemDriverUse_Lever"])
             {
-                Layout_Game.UseItem(9);
+                Layout_Game.UseItem((int)Item.ドライバー);
             }
             UserData.flags["ItemDriverUse_WallHole"] = true;
 
