@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -168,13 +167,6 @@ public class Story_Controller : L4_LayoutController
     private string mainTextString;
     //テキスト表示用
     private string viewText;
-
-    static Action wb;
-    static Action<float, float> wc;
-    static Action wd;
-    static Action we;
-    static Action wf;
-    static Action wg;
 
     private int nowLine = -1;
 

@@ -87,17 +87,15 @@ public class Room6_SteelyardUp_Controller : L4_LayoutController {
         if (panel[1] == 6 && panel[2] == 2 && panel[3] == 1 && panel[4] == 0) {
             //Correct
             UserData.flags["R6_PanelQuestClear"] = true;
-            EventData[] tmp = {
+            Layout_Game.StartEvent(new EventData[] {
                 new EventData(){ data = "正解だ！,answer,", clickWaitFlag = true },
-            };
-            Layout_Game.StartEvent(tmp);
+            });
             ChangeImagesByFlag();
         } else {
             //Incorrect
-            EventData[] tmp = {
+            Layout_Game.StartEvent(new EventData[] {
                 new EventData(){ data = "間違っていたようだ…,hazure,", clickWaitFlag = true },
-            };
-            Layout_Game.StartEvent(tmp);
+            });
             ResetPanel();
         }
     }

@@ -72,10 +72,9 @@ public class Room7_BomSwitch_Controller : L4_LayoutController {
     void ItemDiaUse() {
         if (UserData.selectedItem != 18) {
             if (!UserData.flags["ItemDiaUse"]) {
-                EventData[] tmp = {
+                Layout_Game.StartEvent(new EventData[] {
                     new EventData(){ data = "これは何だろう？,,", clickWaitFlag = true }
-                };
-                Layout_Game.StartEvent(tmp);
+                });
             }
             return;
         }
@@ -86,10 +85,9 @@ public class Room7_BomSwitch_Controller : L4_LayoutController {
         //フラグを立てる
         UserData.flags["ItemDiaUse"] = true;
 
-        EventData[] tmp1 = {
+        Layout_Game.StartEvent(new EventData[] {
             new EventData(){ data = "何か出てきたぞ！,mono_in,", clickWaitFlag = true }
-        };
-        Layout_Game.StartEvent(tmp1);
+        });
 
         ChangeImagesByFlag();
     }
@@ -107,10 +105,9 @@ public class Room7_BomSwitch_Controller : L4_LayoutController {
         //演出を変える
         ChangeImagesByFlag();
 
-        EventData[] tmp = {
+        Layout_Game.StartEvent(new EventData[] {
             new EventData(){ data = "何のスイッチ何だろう？,mono_in,", clickWaitFlag = true }
-        };
-        Layout_Game.StartEvent(tmp);
+        });
     }
 
     //スイッチを「OFF」にする
@@ -126,9 +123,8 @@ public class Room7_BomSwitch_Controller : L4_LayoutController {
         //演出を変える
         ChangeImagesByFlag();
 
-        EventData[] tmp = {
+        Layout_Game.StartEvent(new EventData[] {
             new EventData(){ data = "何のスイッチ何だろう？,mono_in,", clickWaitFlag = true }
-        };
-        Layout_Game.StartEvent(tmp);
+        });
     }
 }

@@ -55,10 +55,9 @@ public class Room7_Envelope_Controller : L4_LayoutController {
         //フラグを立てる
         UserData.flags["ItemMatchGet"] = true;
 
-        EventData[] tmp1 = {
+        Layout_Game.StartEvent(new EventData[] {
             new EventData(){ data = "マッチだ！,item_get,", clickWaitFlag = true }
-        };
-        Layout_Game.StartEvent(tmp1);
+        });
 
         ChangeImagesByFlag();
     }

@@ -47,10 +47,9 @@ public class Room7_Poster_Controller : L4_LayoutController {
     void ItemMatchUse() {
         if (UserData.selectedItem != 17 && !UserData.flags["ItemMatchUse"]) {
             //アイテムが合ってなくて、フラグが立っていなかったら
-            EventData[] tmp2 = {
+            Layout_Game.StartEvent(new EventData[] {
                     new EventData(){ data = "いったい何なんだ…,,", clickWaitFlag = true },
-                };
-            Layout_Game.StartEvent(tmp2);
+                });
             //それ以上処理せずreturn
             return;
         }
@@ -65,11 +64,10 @@ public class Room7_Poster_Controller : L4_LayoutController {
         //フラグを立てる
         UserData.flags["ItemMatchUse"] = true;
 
-        EventData[] tmp1 = {
+        Layout_Game.StartEvent(new EventData[] {
             new EventData(){ data = "燃やしてやる！,fire,", clickWaitFlag = true },
             new EventData(){ data = "…　…　…,,", clickWaitFlag = true },
-        };
-        Layout_Game.StartEvent(tmp1);
+        });
 
         ChangeImagesByFlag();
     }

@@ -58,13 +58,10 @@ public class Layout_HintList : L4_LayoutController
     public static void HintSet()
     {
         DeleteList();
-        Dictionary<int, HintSettingBase> HintList = new Dictionary<int, HintSettingBase>();
-
-        HintList = HintSetting.GetHintDataList(page);
+        Dictionary<int, HintSettingBase> HintList = HintSetting.GetHintDataList(page);
 
         GameObject baseGO = GO["ListBase"];
         Transform parentTF = GO["ListParent"].transform;
-        List <Transform> listGoT = new List<Transform>();
 
         baseGO.SetActive(false);
 
@@ -126,16 +123,12 @@ public class Layout_HintList : L4_LayoutController
         Transform parentTF = GO["ListParent"].transform;
 
         int childCount = parentTF.childCount;
-        int count = 1;
 
         if (childCount != 0)
         {
             foreach (Transform child in parentTF)
             {
-                float moveInt = count / 13f;
-                Transform child2 = child;
                 Destroy(child.gameObject);
-                count++;
             }
         }
     }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-public class _Utils
+public class Utils
 {
 	#region
 	/// <summary>

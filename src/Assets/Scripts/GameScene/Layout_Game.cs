@@ -218,7 +218,7 @@ public class Layout_Game : L4_LayoutController
 		firstRoom = "Room" + UserData.nowRoom + "_Normal";
 		roomTM.text = "部屋" + UserData.nowRoom;
 
-		GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab (firstRoom)) as GameObject;
+		GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab (firstRoom));
 		go.transform.parent = parent;
 
 		GO ["TapTextArea"].gameObject.SetActive (false);
@@ -235,19 +235,19 @@ public class Layout_Game : L4_LayoutController
 			}
             
 			if (detailName == "normal") {
-				GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_Normal")) as GameObject;
+				GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_Normal"));
 				go.transform.parent = parent;
 			} else if (detailName == "KeyPad") {
-				GameObject room = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_Normal")) as GameObject;
+				GameObject room = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_Normal"));
 				room.transform.parent = parent;
 
-				GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab (detailName)) as GameObject;
+				GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab (detailName));
 				go.transform.parent = parent;
 			} else {
-				GameObject normalObject = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_Normal")) as GameObject;
+				GameObject normalObject = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_Normal"));
 				normalObject.transform.parent = parent;
 
-				GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_" + detailName)) as GameObject;
+				GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab ("Room" + roomNumber + "_" + detailName));
 				go.transform.parent = parent;
 			}
 
@@ -406,8 +406,8 @@ public class Layout_Game : L4_LayoutController
 
 	public static void OpenPopup (int itemNumber)
 	{
-		GameObject GO1 = GameObject.Instantiate (L4_Asset.LoadPrefab ("Popup_GetItem")) as GameObject;
-		GO1.transform.parent = parent;
+		GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab ("Popup_GetItem"));
+		go.transform.parent = parent;
 	}
 
 	/// <summary>
@@ -416,7 +416,7 @@ public class Layout_Game : L4_LayoutController
 	public static void OpenStory (int storyNumber)
 	{
 		Story_Controller.storyNumber = storyNumber;
-		GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab ("Story")) as GameObject;
+		GameObject go = GameObject.Instantiate (L4_Asset.LoadPrefab ("Story"));
 		go.transform.parent = parent;
 	}
 

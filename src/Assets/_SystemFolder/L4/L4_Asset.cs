@@ -87,13 +87,12 @@ public class L4_Asset
 
         if (go == null) { return null; }
 
-        return GameObject.Instantiate(go) as GameObject;
+        return GameObject.Instantiate(go);
     }
 
     public static GameObject LoadPrefab(string fileName)
     {
-        GameObject go = L4_Asset.Load(fileName,typeof(GameObject)) as GameObject;
-        return go;
+        return L4_Asset.Load(fileName,typeof(GameObject)) as GameObject;
     }
 
     public static object Load(string fileName, Type loadType)
@@ -193,7 +192,6 @@ public class L4_Asset
     // マルチプラットフォーム対応のリソースURLを含めたURL
     public static string MultiPlatformAssetUrl(string baseUrl)
     {
-        string url = baseUrl;
-        return url;
+        return baseUrl;
     }
 }

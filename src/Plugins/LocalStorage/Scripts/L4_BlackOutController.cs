@@ -56,7 +56,7 @@ public class L4_BlackOutController : MonoBehaviour {
 		yield return null;
 		yield return null;
 		for(int i = 1; i <= fadeFrameCount; i++) {
-			L4_BlackOutController.SR.color = new Color(1, 1, 1, 1f - ((float)i) / fadeFrameCount);
+			L4_BlackOutController.SR.color = new Color(1, 1, 1, 1f - i / fadeFrameCount);
 			yield return null;
 		}
 		L4_BlackOutController.isBlackOuting = false;
