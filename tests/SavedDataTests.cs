@@ -17,7 +17,7 @@ static class TestPrefs
 	}
 }
 
-// J18: Globals' savable values and L4_PlayerPrefs' saved UserData string.
+// Globals' savable values and L4_PlayerPrefs' saved UserData string.
 public class SavedDataTests
 {
 	[Fact]

@@ -1,12 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-// J8, J9, J15–J17: items, messages, hints, ads and the offline popup, on the game screen of room 1.
+// Items, messages, hints, ads and the offline popup, on the game screen of room 1.
 [Collection("Game")]
 public class ScreenTests
 {
 	[Fact]
-	public void J8_ThePickedUpCardKeyIsShownSelectedDescribedAndDeselected()
+	public void ThePickedUpCardKeyIsShownSelectedDescribedAndDeselected()
 	{
 		Play.FromTitle();
 		Play.NewGameThroughStory();
@@ -32,7 +32,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J9_AMessageShowsLineByLineAndCloses()
+	public void AMessageShowsLineByLineAndCloses()
 	{
 		Play.FromTitle();
 		Play.NewGameThroughStory();
@@ -65,7 +65,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J15_AHintIsUnlockedByAMovieAndReadInBothDetails()
+	public void AHintIsUnlockedByAMovieAndReadInBothDetails()
 	{
 		Play.FromTitle();
 		Play.NewGameThroughStory();
@@ -116,7 +116,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J16_BannerOnTheGameScreenAndInterstitialsAfterThreeHintVisitsAndAfterPause()
+	public void BannerOnTheGameScreenAndInterstitialsAfterThreeHintVisitsAndAfterPause()
 	{
 		Play.FromTitle();
 		Assert.Contains("[ad] banner shown", Play.Output(Play.NewGameThroughStory));
@@ -130,7 +130,7 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void J17_OfflineEachScreenOpensPopupConnectingWhichReturnsToTheTitle()
+	public void OfflineEachScreenOpensPopupConnectingWhichReturnsToTheTitle()
 	{
 		Play.FromTitle();
 		Host.SetNetwork(false);

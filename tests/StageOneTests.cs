@@ -1,12 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-// J7, J8 (full bag), J10, J11 (stories 2 and 3): stage 1, rooms 1–4, up to the door into room 5.
+// Stage 1, rooms 1–4, up to the door into room 5: rooms, a full bag, stories 2 and 3.
 [Collection("Game")]
 public class StageOneTests
 {
 	[Fact]
-	public void J10_StageOnePlaysThroughAsTheHintsTellToRoomFive()
+	public void StageOnePlaysThroughAsTheHintsTellToRoomFive()
 	{
 		Play.FromTitle();
 		Play.NewGameThroughStory();
@@ -122,7 +122,7 @@ public class StageOneTests
 public class StageOneRuleTests
 {
 	[Fact]
-	public void J7_ArrowsMoveBetweenRoomsOneToFourAndDetailViewsClose()
+	public void ArrowsMoveBetweenRoomsOneToFourAndDetailViewsClose()
 	{
 		Play.ContinueWith();
 		Assert.Equal("部屋1", Play.Text("RoomName"));
@@ -149,7 +149,7 @@ public class StageOneRuleTests
 	}
 
 	[Fact]
-	public void J11_StoriesTwoAndThreeAreToldOnce()
+	public void StoriesTwoAndThreeAreToldOnce()
 	{
 		Play.ContinueWith("ItemHandleUse");
 		Play.Taps("Right", "Right", "Right");
@@ -175,7 +175,7 @@ public class StageOneRuleTests
 	}
 
 	[Fact]
-	public void J8_AFullBagOpensPopupItemMaxAndTakesNothing()
+	public void AFullBagOpensPopupItemMaxAndTakesNothing()
 	{
 		Play.ContinueHolding(new[] { 2, 3, 4, 5, 6, 7 }, "itemMax");
 		Play.Tap("CardKey");

@@ -1,12 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-// J11 (story 4), J12, J13, J14: stage 2 from room 5 to room 7, both endings and the clear screens.
+// Stage 2 from room 5 to room 7, both endings and the clear screens.
 [Collection("Game")]
 public class StageTwoThreeTests
 {
 	[Fact]
-	public void J12_StageTwoPlaysThroughAsTheHintsTellToRoomSevenAndStoryFourIsToldOnce()
+	public void StageTwoPlaysThroughAsTheHintsTellToRoomSevenAndStoryFourIsToldOnce()
 	{
 		Play.ContinueHolding(new[] { 5 }, "Stage2Visit");
 		Assert.Equal("部屋5", Play.Text("RoomName"));
@@ -63,7 +63,7 @@ public class StageTwoThreeTests
 	}
 
 	[Fact]
-	public void J13_TheSwitchOffWithTheDiamondLeadsThroughStoryFiveToKokonosesEnding()
+	public void TheSwitchOffWithTheDiamondLeadsThroughStoryFiveToKokonosesEnding()
 	{
 		Play.ContinueHolding(new[] { 18 }, "Stage2Visit", "Stage3Visit");
 		Assert.Equal("部屋7", Play.Text("RoomName"));
@@ -89,7 +89,7 @@ public class StageTwoThreeTests
 	}
 
 	[Fact]
-	public void J13_TheDoorWithoutTheSwitchShowsThreeEndingTextsThenStorySixAndAirisEnding()
+	public void TheDoorWithoutTheSwitchShowsThreeEndingTextsThenStorySixAndAirisEnding()
 	{
 		Play.ContinueWith("Stage2Visit", "Stage3Visit");
 		Play.Tap("Background");
@@ -111,7 +111,7 @@ public class StageTwoThreeTests
 	}
 
 	[Fact]
-	public void J14_ClearScreensGoBackToTheTitleAndOpenTheStore()
+	public void ClearScreensGoBackToTheTitleAndOpenTheStore()
 	{
 		foreach (var layout in new[] { "Layout_Clear", "Layout_ClearKokonose" })
 		{

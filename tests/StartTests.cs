@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J1–J6: the start, the title and its prompts, a new game and its story, Continue.
+// The start, the title and its prompts, a new game and its story, Continue.
 [Collection("Game")]
 public class StartTests
 {
@@ -11,7 +11,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J1_ThePlayerBootsToTheTitle()
+	public void ThePlayerBootsToTheTitle()
 	{
 		var screen = Play.RunPlayer(NewPrefsFile());
 
@@ -20,7 +20,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J2_SoundSwitchTurnsSoundOffAndOnAndIsKeptAfterARestart()
+	public void SoundSwitchTurnsSoundOffAndOnAndIsKeptAfterARestart()
 	{
 		Play.FromTitle();
 		Play.Tap("SoundSwitch");
@@ -37,7 +37,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J3_EveryThirdTitleVisitAsksForAReview()
+	public void EveryThirdTitleVisitAsksForAReview()
 	{
 		var prefs = NewPrefsFile();
 		Assert.DoesNotContain("ButtonLater", Play.RunPlayer(prefs));
@@ -71,7 +71,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J4_NewGameTellsStoryOneThenTheTutorial()
+	public void NewGameTellsStoryOneThenTheTutorial()
 	{
 		Play.FromTitle();
 		Host.SoundsPlayed.Clear();
@@ -114,7 +114,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J5_StartAfterAGameWasBegunAsksBeforeWipingIt()
+	public void StartAfterAGameWasBegunAsksBeforeWipingIt()
 	{
 		Play.FromTitle();
 		Play.NewGameThroughStory();
@@ -136,7 +136,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J6_ContinueOpensTheSavedGameAfterARestart()
+	public void ContinueOpensTheSavedGameAfterARestart()
 	{
 		var prefs = NewPrefsFile();
 		var commands = new List<string> { "tap Start" };
