@@ -65,6 +65,16 @@ public class StageTwoThreeTests
 	[Fact]
 	public void TheSwitchOffWithTheDiamondLeadsThroughStoryFiveToKokonosesEnding()
 	{
+		// the diamond lies under room 3's second plate, which stays solved when looked at again
+		Play.ContinueWith("ItemHandleUse", "R3_PlateQuestClear");
+		Play.Taps("Right", "Right", "Plate", "SquareButton1", "SquareButton2", "SquareButton3", "SquareButton4");
+		Play.Taps("CircleButton1", "CircleButton2", "CircleButton3", "CircleButton4", "ButtonOK");
+		Room.Says("合っていたようだ");
+		Play.Taps("Batsu", "Plate");
+		Assert.Equal("SquareBlack1", Play.Sprite("SquareButton1"));
+		Assert.Equal("CircleWhite1", Play.Sprite("CircleButton1"));
+		Room.Take("Dia", 18);
+
 		Play.ContinueHolding(new[] { 18 }, "Stage2Visit", "Stage3Visit");
 		Assert.Equal("部屋7", Play.Text("RoomName"));
 		Play.Tap("Envelope");

@@ -97,6 +97,18 @@ public class StartTests
 		Assert.StartsWith("Airi_Warai_Eye", Play.Sprite("Eye"));
 		Assert.Contains("A_2", Host.SoundsPlayed);
 
+		// the phone's last line types into its own box from its first letter
+		for (int line = 4; line <= 10; line++) { Play.Tap("Background", 2.5f); }
+		Play.Tap("Background", 0.02f);
+		Assert.Equal("『", Play.Text("StoryText_Icon"));
+		// a tap during the last fade doesn't start it again
+		Play.Tap("Background", 2f);
+		Play.Tap("Background", 0.3f);
+		var window = Host.AllObjects().First(o => o.name.StartsWith("Window")).GetComponent<SpriteRenderer>();
+		var alpha = window.color.a;
+		Play.Tap("Background", 0.02f);
+		Assert.True(window.color.a < alpha);
+
 		Play.ReadStory();
 		Assert.True(Play.Shows("BackAlpha"));
 		Assert.True(UserData.flags["isTutorial"]);

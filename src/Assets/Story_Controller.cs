@@ -229,6 +229,9 @@ public class Story_Controller : L4_LayoutController
         //↓ここに入った時にストーリー終了用の処理が行われる
         if (nowLine > storySetting.storyData[storyNumber].Count)
         {
+            //終了後のタップは受け付けない
+            nowLine = -1;
+
             //ストーリー終了後分岐用のメソッド
             if (GO["Character"].activeSelf)
                 AlphaSetActiveFalse(GO["Character"]);
@@ -297,8 +300,6 @@ public class Story_Controller : L4_LayoutController
         {
             L4_Sound.PlaySE(S.se, 1f);
         }
-
-        ViewMainText(S.mainText);
 
        //顔の表情が入っていたら動く処理
         if (S.face != string.Empty)
@@ -391,6 +392,8 @@ public class Story_Controller : L4_LayoutController
                 }
             }
         }
+
+        ViewMainText(S.mainText);
     }
 
     //文字列内の指定した文字の数を数える処理

@@ -135,6 +135,12 @@ public class Room3_Plate2_Controller : L4_LayoutController
     {
         squareButton = new bool[] { false, false, false, true, false };
         circleButton = new bool[] { false, true, false, false, false };
+        // クリア後は正解の状態を表示する
+        if (UserData.flags["R3_PlateQuest2Clear"])
+        {
+            squareButton = new bool[] { false, true, true, false, true };
+            circleButton = new bool[] { false, false, true, true, true };
+        }
 
         for (int i = 1; i <= 4; i++)
         {

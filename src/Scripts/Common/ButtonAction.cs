@@ -61,10 +61,10 @@ public class ButtonAction: L4_MonoBehaviour
 		L4_ClickEvent.SetOnReleaseEvent (gameObject, () => {
 			StopAllAnimation ();
 			SetAnimation ("OnPress", 0, 0.1f, baseScaleX, baseScaleX / 1.05f, L4_Easing.Linear, null, (r, g) => {
-				TF.localScale = new Vector3 (r, r, 1);
+				TF.localScale = new Vector3 (r, r * baseScaleY / baseScaleX, 1);
 			}, null);
 			SetAnimation ("OnPress", 0, 0.05f, TF.localScale.x, baseScaleX, L4_Easing.Linear, null, (r, g) => {
-				TF.localScale = new Vector3 (r, r, 1);
+				TF.localScale = new Vector3 (r, r * baseScaleY / baseScaleX, 1);
 			}, null);
 		}, false, 0);
 	}

@@ -21,6 +21,7 @@ public class SpriteManager : MonoBehaviour
 			i ++;
 			spriteList[i] = elem;
 		}
+		spriteKey = null;
 	}
 
 	public Sprite GetSprite(string spriteName)
