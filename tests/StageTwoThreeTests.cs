@@ -116,6 +116,7 @@ public class StageTwoThreeTests
 		Assert.True(UserData.flags["ShowStory6"]);
 		Assert.Equal("天宮 愛里", Play.Text("StoryName"));
 		Play.ReadStory();
+		Assert.False(L4_Sound.isLipAnimation);
 
 		Assert.Equal("Layout_Clear", L4_LayoutController.activeLayoutName);
 	}

@@ -89,6 +89,7 @@ public class L4_Sound {
 			Voice[characterName].FadeOut(0);
 		}
 		Voice.Remove(characterName);
+		isLipAnimation = false;
 	}
 
 	public static void StopAllVoice() {
@@ -97,6 +98,7 @@ public class L4_Sound {
 			kvp.Value.FadeOut(0);
 		}
 		Voice = new Dictionary<string, L4_SoundPlayer>();
+		isLipAnimation = false;
 	}
 
 	public static void StopAllSound() {

@@ -46,9 +46,9 @@ public class L4_WWW : MonoBehaviour {
 		WorkerClass wc = new WorkerClass();
 		WaitCallback th = new WaitCallback(wc.WorkerProcess);
 		WorkerClass.Setting workerSetting = new WorkerClass.Setting(){url = url, timeoutSecond = timeoutSecond, successAction = successAction, errorAction = errorAction};
+		callBackAction = null;
 		ThreadPool.QueueUserWorkItem(th, workerSetting);
 		isConnecting = true;
-		callBackAction = null;
 		StartCoroutine(CallBackAction());
 	}
 
@@ -94,11 +94,11 @@ public class L4_WWW : MonoBehaviour {
 
 			
 			try {
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse ();
+				using HttpWebResponse response = (HttpWebResponse)request.GetResponse ();
 				
 				Stream st = response.GetResponseStream ();
 				Encoding enc = Encoding.GetEncoding ("utf-8");
-				StreamReader sr = new StreamReader (st, enc);
+				using StreamReader sr = new StreamReader (st, enc);
 				Char[] inResult = new Char[256];
 				int length = sr.Read (inResult, 0, 256);
 				while (length > 0) {

@@ -84,6 +84,10 @@ public class L4_Asset
                 Debug.LogWarning("L4_Asset:「" + fileName + "」は Resources.Load( " + target + fileName + " ) の結果Nullでした");
             }
         }
+        else if (types[fileName] == AssetType.AssetBundle)
+        {
+            go = L4_Asset.LoadPrefab(fileName);
+        }
 
         if (go == null) { return null; }
 

@@ -24,6 +24,7 @@ public class L4_CameraSizeAdjuster : MonoBehaviour {
 
 		this.targetCamera = this.GetComponent<Camera>();
 		this.targetCamera.orthographicSize = this.size;
+		this.isInitialized = true;
 	}
 	void Start() {
 		this.Initialize();
